@@ -247,9 +247,8 @@ namespace M.Common.Helpers
         public static DateTime GetLastDateOfQuarter(DateTime date)
         {
             int quarterNumber = (date.Month - 1) / 3 + 1;
-            // The month after the quarter, minus one day; Q4 gives month 13, which DateTime
-            // rejects, so December dates throw.
-            return new DateTime(date.Year, quarterNumber * 3 + 1, 1).AddDays(-1);
+            // The first day after the quarter, minus one day; Q4 rolls over into the next year.
+            return new DateTime(date.Year, 1, 1).AddMonths(quarterNumber * 3).AddDays(-1);
         }
 
         public static DateTime GetFirstDateOfQuarter(DateTime date)

@@ -132,13 +132,12 @@ namespace M.Common.Helpers
             if (number4 != 0) list.Add(number4.Value);
             if (!list.Any()) return "0,0,0,0";
             // Here the scale comes from the min argument rather than from the columns. A null min
-            // leaves num null, so every column formats as empty.
+            // counts as 1, and a min below 100 leaves the columns as they are.
             var mincore = min.GetValueOrDefault(1);
-            var num = min;
-            // Only the first test reads num. The rest read mincore, which falls back to 1 when min
-            // is null. The divisor is one step larger than in the overloads above. Example: min
-            // 450000 gives 100000, so 450000 becomes 4.5.
-            if (num >= 1000000000) num = 1000000000;
+            double num = 1;
+            // The divisor is one step larger than in the overloads above. Example: min 450000
+            // gives 100000, so 450000 becomes 4.5.
+            if (mincore >= 1000000000) num = 1000000000;
             else if (mincore >= 100000000) num = 100000000;
             else if (mincore >= 10000000) num = 10000000;
             else if (mincore >= 1000000) num = 1000000;
