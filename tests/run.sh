@@ -6,7 +6,7 @@ set -u
 cd "$(dirname "$0")/.."
 dotnet tool restore || exit 1
 arch=x64; [ "$(uname -m)" = aarch64 ] && arch=arm64
-tool=${NUGET_PACKAGES:-$HOME/.nuget/packages}/garnet-server/2.2.13/tools/net10.0/any
+tool=$HOME/.nuget/packages/garnet-server/2.2.13/tools/net10.0/any
 ext=$tool/linux-$arch/extensions
 dotnet "$tool/GarnetServer.dll" --bind 127.0.0.1 --port 6391 -m 64m --index 1m --extension-bin-paths "$ext" \
     --extension-allow-unsigned --loadmodulecs "$ext/GarnetJSON.dll" > /tmp/garnet-6391.log 2>&1 &
