@@ -18,8 +18,8 @@ namespace M.Common.Tests
             Assert.Equal(new DateTime(2024, 3, 1), DateTimeHelper.GetDateByType(BaseEnum.DateType.Month, date));
             Assert.Equal(new DateTime(2024, 10, 1), DateTimeHelper.GetDateByType(BaseEnum.DateType.Quarter, new DateTime(2024, 11, 5)));
             Assert.Equal(new DateTime(2024, 1, 1), DateTimeHelper.GetDateByType(BaseEnum.DateType.Year, date));
-            // A Sunday moves forward to the next Monday.
-            Assert.Equal(new DateTime(2024, 3, 18), DateTimeHelper.GetDateByType(BaseEnum.DateType.Week, new DateTime(2024, 3, 17)));
+            // A Sunday is the last day of its week.
+            Assert.Equal(new DateTime(2024, 3, 11), DateTimeHelper.GetDateByType(BaseEnum.DateType.Week, new DateTime(2024, 3, 17)));
         }
 
         [Fact]
@@ -113,7 +113,7 @@ namespace M.Common.Tests
             var years = DateTimeHelper.GetYears(2000);
             Assert.Equal(DateTime.Now.Year.ToString(), years.First().Value);
             Assert.Equal("1990", years.Last().Text);
-            Assert.Equal(new[] { DateTime.Now.Year.ToString(), "2000" }, years.Where(x => x.Selected).Select(x => x.Value));
+            Assert.Equal("2000", Assert.Single(years, x => x.Selected).Value);
 
             var quarters = DateTimeHelper.GetQuarters(2);
             Assert.Equal(new[] { "Q1", "Q2", "Q3", "Q4" }, quarters.Select(x => x.Text));

@@ -1,6 +1,7 @@
 using M.Common.Helpers;
 using Newtonsoft.Json.Linq;
 using System;
+using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using Xunit;
@@ -28,6 +29,12 @@ namespace M.Common.Tests
             Assert.Equal("ngắn", await RedisHelper.Instance.Get(key));
             await Task.Delay(1500);
             Assert.Null(await RedisHelper.Instance.Get(key));
+
+            // A link that drops after connecting reads as no cache instead of throwing.
+            var cache = RedisHelper.Instance;
+            ((IDisposable)typeof(RedisHelper).GetField("_redis", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(cache)).Dispose();
+            Assert.Null(await cache.Get(key));
+            Assert.False(await cache.Set(key, "x"));
         }
 
         [Fact]

@@ -19,8 +19,8 @@ namespace M.Common.Helpers
 
                 case BaseEnum.DateType.Week:
                     // Moves back to Monday of the same week, keeping the time of day; a Sunday
-                    // gives DayOfWeek 0, so it moves forward one day instead.
-                    time = date.AddDays((double)-(((int)date.DayOfWeek) - 1));
+                    // (DayOfWeek 0) is the last day of its week and moves back six days.
+                    time = date.AddDays((double)-((((int)date.DayOfWeek) + 6) % 7));
                     break;
 
                 case BaseEnum.DateType.Month:
@@ -273,7 +273,7 @@ namespace M.Common.Helpers
                 {
                     Text = year.ToString() ?? "",
                     Value = year.ToString() ?? "",
-                    Selected = selectedYear == year || year == DateTime.Now.Year ? true : false
+                    Selected = (selectedYear ?? DateTime.Now.Year) == year
                 });
             }
             return lstYear;

@@ -13,9 +13,10 @@ namespace M.Common.Helpers
             try
             {
                 Document document = new Document(PageSize.A4);
-                // The file stream is handed to the writer and closed when the document is closed;
-                // an exception before Close leaves it open.
-                PdfWriter.GetInstance(document, new FileStream(directory + "/" + fileName, FileMode.Create));
+                // The file stream is handed to the writer and closed when the document is closed,
+                // or disposed on leaving the try when an exception comes first.
+                using FileStream stream = new FileStream(directory + "/" + fileName, FileMode.Create);
+                PdfWriter.GetInstance(document, stream);
                 document.Open();
                 // Uses a font from the Windows fonts folder with Identity-H encoding so Vietnamese
                 // characters render; if the file is absent, creation throws and the method returns

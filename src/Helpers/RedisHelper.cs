@@ -1,6 +1,7 @@
 using StackExchange.Redis;
 using System;
 using System.Configuration;
+using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -17,7 +18,7 @@ namespace M.Common.Helpers
         private static RedisHelper _instance;
         ConnectionMultiplexer _redis;
 
-        private static bool IsConnected;
+        private bool IsConnected => _redis != null && _redis.IsConnected;
 
         /// <summary>
         /// Singleton connect
@@ -28,16 +29,15 @@ namespace M.Common.Helpers
             {
                 // Every Instance read may try to reconnect. This happens only when the UseRedis
                 // setting is exactly "1" and there is no live connection.
-                if (_instance == null) _instance = new RedisHelper();
+                if (_instance == null) Interlocked.CompareExchange(ref _instance, new RedisHelper(), null);
                 try
                 {
                     string Con = ConfigurationManager.AppSettings["redis-config"];
                     if (ConfigurationManager.AppSettings["UseRedis"] == "1" && (_instance._redis == null || !_instance._redis.IsConnected))
                     {
-                        _instance._redis = ConnectionMultiplexer.Connect(Con ?? "");
-                        // IsConnected is static and reflects only the latest connect attempt. It
-                        // is not refreshed if the link drops afterwards.
-                        IsConnected = _instance._redis.IsConnected;
+                        // The replaced connection is disposed once, even when two threads reconnect
+                        // at the same time. IsConnected follows the live state of the connection.
+                        Interlocked.Exchange(ref _instance._redis, ConnectionMultiplexer.Connect(Con ?? ""))?.Dispose();
                     }
                 }
                 catch (Exception ex)
