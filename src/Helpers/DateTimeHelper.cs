@@ -20,7 +20,7 @@ namespace M.Common.Helpers
                 case BaseEnum.DateType.Week:
                     // Moves back to Monday of the same week, keeping the time of day; a Sunday
                     // (DayOfWeek 0) is the last day of its week and moves back six days.
-                    time = date.AddDays((double)-((((int)date.DayOfWeek) + 6) % 7));
+                    time = date.AddDays(-(((int)date.DayOfWeek + 6) % 7));
                     break;
 
                 case BaseEnum.DateType.Month:
@@ -29,20 +29,20 @@ namespace M.Common.Helpers
 
                 case BaseEnum.DateType.Quarter:
                     {
-                        int num = 1;
+                        int firstMonth = 1;
                         if ((date.Month >= 4) && (date.Month <= 6))
                         {
-                            num = 4;
+                            firstMonth = 4;
                         }
                         if ((date.Month >= 7) && (date.Month <= 9))
                         {
-                            num = 7;
+                            firstMonth = 7;
                         }
                         if ((date.Month >= 10) && (date.Month <= 12))
                         {
-                            num = 10;
+                            firstMonth = 10;
                         }
-                        time = new DateTime(date.Year, num, 1, 0, 0, 0);
+                        time = new DateTime(date.Year, firstMonth, 1, 0, 0, 0);
                         break;
                     }
                 case BaseEnum.DateType.Year:
@@ -68,17 +68,16 @@ namespace M.Common.Helpers
         {
             // Rebuilds the value with Local kind, so ToLocalTime leaves it unchanged and the
             // result is milliseconds since local midnight on 1 Jan 1970, not UTC epoch.
-            DateTime time4 = new DateTime(dtime.Year, dtime.Month, dtime.Day, dtime.Hour, dtime.Minute, dtime.Second, dtime.Millisecond, DateTimeKind.Local);
-            DateTime time2 = new DateTime(0x7b2, 1, 1, 0, 0, 0, 0, DateTimeKind.Local);
-            return (time4.ToLocalTime() - time2).TotalMilliseconds;
+            DateTime localTime = new DateTime(dtime.Year, dtime.Month, dtime.Day, dtime.Hour, dtime.Minute, dtime.Second, dtime.Millisecond, DateTimeKind.Local);
+            DateTime epoch = new DateTime(1970, 1, 1, 0, 0, 0, 0, DateTimeKind.Local);
+            return (localTime.ToLocalTime() - epoch).TotalMilliseconds;
         }
 
         public static string GetDayName(DateTime date)
         {
             // Indexed by DayOfWeek, which starts at Sunday (0), so "CN" must stay first.
-            string[] strArray = new string[] { "CN", "Thứ 2", "Thứ 3", "Thứ 4", "Thứ 5", "Thứ 6", "Thứ 7" };
-            int index = (int)date.DayOfWeek;
-            return strArray[index];
+            string[] dayNames = new string[] { "CN", "Thứ 2", "Thứ 3", "Thứ 4", "Thứ 5", "Thứ 6", "Thứ 7" };
+            return dayNames[(int)date.DayOfWeek];
         }
         public static DateTime GetNextDay(DateTime date, int numDay)
         {
@@ -136,22 +135,22 @@ namespace M.Common.Helpers
 
         public static long ToUnixTime(DateTime dateTime)
         {
-            var blockTimeOffset = new DateTimeOffset(dateTime.ToUniversalTime());
-            return Int64.Parse(blockTimeOffset.ToUnixTimeSeconds().ToString());
+            var dateTimeOffset = new DateTimeOffset(dateTime.ToUniversalTime());
+            return dateTimeOffset.ToUnixTimeSeconds();
         }
 
         public static long ToUnixTimeMilliSeconds(DateTime dateTime)
         {
-            var blockTimeOffset = new DateTimeOffset(dateTime.ToUniversalTime());
-            return Int64.Parse(blockTimeOffset.ToUnixTimeMilliseconds().ToString());
+            var dateTimeOffset = new DateTimeOffset(dateTime.ToUniversalTime());
+            return dateTimeOffset.ToUnixTimeMilliseconds();
         }
 
         public static DateTime ConvertTimeStampToDateTime(long timestamp)
         {
-            DateTime start = new DateTime(0x7b2, 1, 1, 0, 0, 0, 0, DateTimeKind.Local);
+            DateTime start = new DateTime(1970, 1, 1, 0, 0, 0, 0, DateTimeKind.Local);
             // Adds seconds to local 1970 midnight, so this mirrors GetTimeStamp's local epoch but
             // in seconds, not milliseconds.
-            start = start.AddSeconds((double)timestamp).ToLocalTime();
+            start = start.AddSeconds(timestamp).ToLocalTime();
             return start;
         }
 
@@ -161,14 +160,14 @@ namespace M.Common.Helpers
             Int32 days = 0;
             // Before 9:17 the current trading day is treated as not yet started, so the previous
             // weekday is used.
-            TimeSpan beginTime1 = new TimeSpan(9, 17, 0);
+            TimeSpan beginTime = new TimeSpan(9, 17, 0);
             TimeSpan nowTime = new TimeSpan(d.Hour, d.Minute, 0);
 
             if (d.DayOfWeek == DayOfWeek.Saturday || d.DayOfWeek == DayOfWeek.Sunday || d.DayOfWeek == DayOfWeek.Monday)
             {
                 if (d.DayOfWeek == DayOfWeek.Monday)
                 {
-                    if ((nowTime.CompareTo(beginTime1) < 0) && (d.DayOfWeek == DayOfWeek.Monday))
+                    if ((nowTime.CompareTo(beginTime) < 0) && (d.DayOfWeek == DayOfWeek.Monday))
                     {
                         // Monday before 9:17 goes back three days to Friday.
                         days = -3;
@@ -191,7 +190,7 @@ namespace M.Common.Helpers
             }
             else
             {
-                if (nowTime.CompareTo(beginTime1) < 0)
+                if (nowTime.CompareTo(beginTime) < 0)
                 {
                     days = -1;
                 }
