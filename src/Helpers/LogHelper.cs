@@ -12,7 +12,7 @@ namespace M.Common.Helpers
             Error = 4
         };
 
-        public static void WriteLog(string message, string fileName = "common_all", int logLevel = 2)
+        public static void WriteLog(string message, string fileName = "common_all", int logLevel = (int)LogLevel.Info)
         {
             try
             {
@@ -23,16 +23,16 @@ namespace M.Common.Helpers
                 // value writes nothing.
                 switch (logLevel)
                 {
-                    case 1:
+                    case (int)LogLevel.Debug:
                         logger.Debug(message);
                         break;
-                    case 2:
+                    case (int)LogLevel.Info:
                         logger.Info(message);
                         break;
-                    case 3:
+                    case (int)LogLevel.Trace:
                         logger.Trace(message);
                         break;
-                    case 4:
+                    case (int)LogLevel.Error:
                         logger.Error(message);
                         break;
                     default: break;
