@@ -78,16 +78,16 @@ namespace M.Common.Helpers
             // Every column is divided by one shared factor taken from the smallest nonzero value.
             // That brings the smallest value to below 100 and keeps the ratios between bars.
             // Example: a minimum of 450000 gives a factor of 10000, so 450000 becomes 45.
-            var num = 1;
-            if (min >= 1000000000) num = 100000000;
-            else if (min >= 100000000) num = 10000000;
-            else if (min >= 10000000) num = 1000000;
-            else if (min >= 1000000) num = 100000;
-            else if (min >= 100000) num = 10000;
-            else if (min >= 10000) num = 1000;
-            else if (min >= 1000) num = 100;
-            else if (min >= 100) num = 10;
-            return string.Format("{0},{1},{2},{3},{4}", GetStockPrice(number1 / num), GetStockPrice(number2 / num), GetStockPrice(number3 / num), GetStockPrice(number4 / num), GetStockPrice(number5 / num));
+            var divisor = 1;
+            if (min >= 1000000000) divisor = 100000000;
+            else if (min >= 100000000) divisor = 10000000;
+            else if (min >= 10000000) divisor = 1000000;
+            else if (min >= 1000000) divisor = 100000;
+            else if (min >= 100000) divisor = 10000;
+            else if (min >= 10000) divisor = 1000;
+            else if (min >= 1000) divisor = 100;
+            else if (min >= 100) divisor = 10;
+            return string.Format("{0},{1},{2},{3},{4}", GetStockPrice(number1 / divisor), GetStockPrice(number2 / divisor), GetStockPrice(number3 / divisor), GetStockPrice(number4 / divisor), GetStockPrice(number5 / divisor));
         }
 
         public static string GetValueGoogleApi_4Colum(double? number1, double? number2, double? number3, double? number4)
@@ -105,16 +105,16 @@ namespace M.Common.Helpers
             if (!list.Any()) return "0,0,0,0";
             var min = list.Min();
             if (min == 0) return "0,0,0,0";
-            var num = 1;
-            if (min >= 1000000000) num = 100000000;
-            else if (min >= 100000000) num = 10000000;
-            else if (min >= 10000000) num = 1000000;
-            else if (min >= 1000000) num = 100000;
-            else if (min >= 100000) num = 10000;
-            else if (min >= 10000) num = 1000;
-            else if (min >= 1000) num = 100;
-            else if (min >= 100) num = 10;
-            return string.Format("{0},{1},{2},{3}", GetStockPrice(number1 / num), GetStockPrice(number2 / num), GetStockPrice(number3 / num), GetStockPrice(number4 / num));
+            var divisor = 1;
+            if (min >= 1000000000) divisor = 100000000;
+            else if (min >= 100000000) divisor = 10000000;
+            else if (min >= 10000000) divisor = 1000000;
+            else if (min >= 1000000) divisor = 100000;
+            else if (min >= 100000) divisor = 10000;
+            else if (min >= 10000) divisor = 1000;
+            else if (min >= 1000) divisor = 100;
+            else if (min >= 100) divisor = 10;
+            return string.Format("{0},{1},{2},{3}", GetStockPrice(number1 / divisor), GetStockPrice(number2 / divisor), GetStockPrice(number3 / divisor), GetStockPrice(number4 / divisor));
         }
 
 
@@ -133,19 +133,19 @@ namespace M.Common.Helpers
             if (!list.Any()) return "0,0,0,0";
             // Here the scale comes from the min argument rather than from the columns. A null min
             // counts as 1, and a min below 100 leaves the columns as they are.
-            var mincore = min.GetValueOrDefault(1);
-            double num = 1;
+            var minValue = min.GetValueOrDefault(1);
+            double divisor = 1;
             // The divisor is one step larger than in the overloads above. Example: min 450000
             // gives 100000, so 450000 becomes 4.5.
-            if (mincore >= 1000000000) num = 1000000000;
-            else if (mincore >= 100000000) num = 100000000;
-            else if (mincore >= 10000000) num = 10000000;
-            else if (mincore >= 1000000) num = 1000000;
-            else if (mincore >= 100000) num = 100000;
-            else if (mincore >= 10000) num = 10000;
-            else if (mincore >= 1000) num = 1000;
-            else if (mincore >= 100) num = 100;
-            return string.Format("{0},{1},{2},{3}", GetStockPrice(number1 / num), GetStockPrice(number2 / num), GetStockPrice(number3 / num), GetStockPrice(number4 / num));
+            if (minValue >= 1000000000) divisor = 1000000000;
+            else if (minValue >= 100000000) divisor = 100000000;
+            else if (minValue >= 10000000) divisor = 10000000;
+            else if (minValue >= 1000000) divisor = 1000000;
+            else if (minValue >= 100000) divisor = 100000;
+            else if (minValue >= 10000) divisor = 10000;
+            else if (minValue >= 1000) divisor = 1000;
+            else if (minValue >= 100) divisor = 100;
+            return string.Format("{0},{1},{2},{3}", GetStockPrice(number1 / divisor), GetStockPrice(number2 / divisor), GetStockPrice(number3 / divisor), GetStockPrice(number4 / divisor));
         }
 
 
@@ -161,15 +161,15 @@ namespace M.Common.Helpers
             // Rounds the band down to a tick that depends on the price: 10 below 10000, 50 from
             // 10000 to 50000, 100 above. Example: price 23400, ratio 0.07 gives 1638, trimmed to
             // 1600, so ceiling 25000 and floor 21800.
-            var check = price * ratio;
-            double newPrice = 0;
-            if (price < 10000) newPrice = check - (check % 10);
-            if (price >= 10000 && price <= 50000) newPrice = check - (check % 50);
-            if (price > 50000) newPrice = check - (check % 100);
+            var band = price * ratio;
+            double roundedBand = 0;
+            if (price < 10000) roundedBand = band - (band % 10);
+            if (price >= 10000 && price <= 50000) roundedBand = band - (band % 50);
+            if (price > 50000) roundedBand = band - (band % 100);
             // Type 0 adds the band and gives the ceiling; any other type subtracts it and gives
             // the floor.
-            if (type == 0) return price + newPrice;
-            return price - newPrice;
+            if (type == 0) return price + roundedBand;
+            return price - roundedBand;
         }
 
         public static string GetUrlChartGoogle_4Column(double? number1, double? number2, double? number3, double? number4)
@@ -189,24 +189,24 @@ namespace M.Common.Helpers
             // Fixed link used when every column is zero or null.
             if (!list.Any()) return "https://chart.googleapis.com/chart?cht=bvs&chs=60x30&chd=t:0,0,0,0&chco=3b1b70&chds=0,5&chbh=a&chbh=6&chf=bg,s,f9f8fa00";
             var min = list.Select(x => x.Item1).Min();
-            var value1 = list.Select(x => x.Item2).Min();
-            var value2 = list.Select(x => x.Item2).Max();
-            var num = 1;
+            var lowest = list.Select(x => x.Item2).Min();
+            var highest = list.Select(x => x.Item2).Max();
+            var divisor = 1;
             // This divisor is one step larger than in GetValueGoogleApi_5Colum, so the smallest
             // absolute value lands between 1 and 10.
-            if (min >= 1000000000) num = 1000000000;
-            else if (min >= 100000000) num = 100000000;
-            else if (min >= 10000000) num = 10000000;
-            else if (min >= 1000000) num = 1000000;
-            else if (min >= 100000) num = 100000;
-            else if (min >= 10000) num = 10000;
-            else if (min >= 1000) num = 1000;
-            else if (min >= 100) num = 100;
+            if (min >= 1000000000) divisor = 1000000000;
+            else if (min >= 100000000) divisor = 100000000;
+            else if (min >= 10000000) divisor = 10000000;
+            else if (min >= 1000000) divisor = 1000000;
+            else if (min >= 100000) divisor = 100000;
+            else if (min >= 10000) divisor = 10000;
+            else if (min >= 1000) divisor = 1000;
+            else if (min >= 100) divisor = 100;
             // The chds range leaves 20% headroom past the most negative and most positive scaled
-            // values, and it pins the unused side at 0. Example: values -3 and 8 with num 1 give
-            // chds=-3.6,9.6.
+            // values, and it pins the unused side at 0. Example: values -3 and 8 with divisor 1
+            // give chds=-3.6,9.6.
             return string.Format("https://chart.googleapis.com/chart?cht=bvg&chs=60x30&chd=t:{0}|{1}|{2}|{3}&chco={4},{5},{6},{7}&chds={8},{9}&chbh=a&chbh=4&chf=bg,s,f9f8fa00"
-                 , GetStockPrice(number1 / num), GetStockPrice(number2 / num), GetStockPrice(number3 / num), GetStockPrice(number4 / num), GetStockColorChart(number1), GetStockColorChart(number2), GetStockColorChart(number3), GetStockColorChart(number4), (value1 < 0 ? value1 / num * 1.2 : 0), value2 > 0 ? value2 / num * 1.2 : 0);
+                 , GetStockPrice(number1 / divisor), GetStockPrice(number2 / divisor), GetStockPrice(number3 / divisor), GetStockPrice(number4 / divisor), GetStockColorChart(number1), GetStockColorChart(number2), GetStockColorChart(number3), GetStockColorChart(number4), (lowest < 0 ? lowest / divisor * 1.2 : 0), highest > 0 ? highest / divisor * 1.2 : 0);
         }
 
         /// <summary>
