@@ -21,7 +21,7 @@ namespace M.Common.Helpers
                 // Uses a font from the Windows fonts folder with Identity-H encoding so Vietnamese
                 // characters render; if the file is absent, creation throws and the method returns
                 // false.
-                iTextSharp.text.Font font = new iTextSharp.text.Font(BaseFont.CreateFont(Environment.GetEnvironmentVariable("SystemRoot") + "\\fonts\\sylfaen.ttf", BaseFont.IDENTITY_H, BaseFont.EMBEDDED), 14, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+                Font font = new Font(BaseFont.CreateFont(Environment.GetEnvironmentVariable("SystemRoot") + "\\fonts\\sylfaen.ttf", BaseFont.IDENTITY_H, BaseFont.EMBEDDED), 14, Font.NORMAL, BaseColor.Black);
                 // All text goes into one paragraph; iTextSharp wraps it across pages.
                 document.Add(new Paragraph(data, font));
                 document.Close();
