@@ -32,12 +32,12 @@ namespace M.Common.Helpers
                 if (_instance == null) Interlocked.CompareExchange(ref _instance, new RedisHelper(), null);
                 try
                 {
-                    string Con = ConfigurationManager.AppSettings["redis-config"];
+                    string connectionString = ConfigurationManager.AppSettings["redis-config"];
                     if (ConfigurationManager.AppSettings["UseRedis"] == "1" && (_instance._redis == null || !_instance._redis.IsConnected))
                     {
                         // The replaced connection is disposed once, even when two threads reconnect
                         // at the same time. IsConnected follows the live state of the connection.
-                        Interlocked.Exchange(ref _instance._redis, ConnectionMultiplexer.Connect(Con ?? ""))?.Dispose();
+                        Interlocked.Exchange(ref _instance._redis, ConnectionMultiplexer.Connect(connectionString ?? ""))?.Dispose();
                     }
                 }
                 catch (Exception ex)
